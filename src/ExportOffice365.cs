@@ -1040,6 +1040,16 @@ namespace NorviNia
         }
 
         /// <summary>
+        /// The host name and version fields only serve the Exchange server login, and the connection
+        /// type follows the checked radio button.
+        /// </summary>
+        private void Releaf_BesPush_CheckedChanged(object sender, EventArgs e)
+        {
+            label4.Enabled = cmbLoginType.Enabled = txt_HostName.Enabled = label6.Enabled = Releaf_BesPush.Checked;
+            SERVER = Releaf_BesPush.Checked ? StringTable.Get(5342) : StringTable.Get(5354);
+        }
+
+        /// <summary>
         /// The check passes only when the parsed address equals the whole input. Forms with a
         /// display name or extra spaces are rejected.
         /// </summary>
@@ -1068,7 +1078,7 @@ namespace NorviNia
             mailboxVersion = login_type;
             mailboxserveidradio = server;
             validate = false;
-            EmailAddress = "";
+            EmailAddress = emailId;
             var thread = new Thread(exchangecnn);
             thread.Start();
             while (thread.IsAlive)
@@ -1104,7 +1114,7 @@ namespace NorviNia
                 {
                     service = new ExchangeService();
                     service.Credentials = new WebCredentials(emailId, password);
-                    service.Url = new Uri(StringTable.Get(5364));
+                    service.Url = new Uri(Environment.GetEnvironmentVariable("OFFICE365_URL") ?? StringTable.Get(5364));
                     var mailbox = new Mailbox(emailId);
                     try
                     {
@@ -1227,8 +1237,7 @@ namespace NorviNia
                 }
 
                 lbl_connstate.Text = StringTable.Get(5936);
-                // EmailAddress is cleared by userauthenticate and is not set again in the code
-                // shown, so the message text around it appears with an empty middle.
+                // userauthenticate sets EmailAddress to the address it tried.
                 MessageBox.Show(StringTable.Get(5966) + EmailAddress + StringTable.Get(6028),
                     pd.pd_title);
             }
@@ -1479,6 +1488,7 @@ namespace NorviNia
             Releaf_BesPush.TabIndex = 7;
             Releaf_BesPush.Text = StringTable.Get(6934);
             Releaf_BesPush.UseVisualStyleBackColor = true;
+            Releaf_BesPush.CheckedChanged += Releaf_BesPush_CheckedChanged;
             rbtn_without_substitution.AutoSize = true;
             rbtn_without_substitution.Checked = true;
             rbtn_without_substitution.Location = new Point(151, 29);
