@@ -1107,7 +1107,8 @@ namespace NorviNia
             validate = false;
             try
             {
-                // The cloud path uses the default ExchangeService version and a fixed endpoint.
+                // The cloud path uses the default ExchangeService version and a fixed endpoint, which the
+                // OFFICE365_URL setting replaces when set.
                 // The on-premises path below builds the URL around the host name and maps the
                 // version from the combo text.
                 if (SERVER == StringTable.Get(5354))
