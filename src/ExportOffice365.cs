@@ -210,7 +210,8 @@ namespace NorviNia
         /// This runs on a BackgroundWorker thread, so every control access goes through Invoke when
         /// it is required. Invoke is synchronous, so the delegates read the current sobj before the
         /// loop moves on. If validate is false, no folder is processed, but the controls are still
-        /// reset and the completion message is still shown.
+        /// reset and the completion message is still shown. A confirmed cancel or a closed form sets
+        /// stop, and the run then uploads no further file or folder.
         /// </summary>
         public void LoadData(object sender, DoWorkEventArgs doWorkEventArgs)
         {
@@ -226,7 +227,7 @@ namespace NorviNia
                 if (validate)
                 {
                     foreach (var fol in FolderList)
-                        if (fol.TreeNode.Checked)
+                        if (fol.TreeNode.Checked && stop == 0)
                         {
                             sobj = new savingLogProgress();
                             sobj.folder_path = fol.TreeNode.FullPath;
@@ -263,8 +264,8 @@ namespace NorviNia
                             var text = FolderList[0].TreeNode.FullPath;
                             var fullPath = fol.TreeNode.FullPath;
                             var strUrl = fullPath.Replace(text, "");
-                            // If this returns null, method2 saves nothing for this folder, but the
-                            // files are still counted and shown as processed.
+                            // If this returns null, method2 saves nothing for this folder, and the
+                            // files are counted as loaded but not as saved.
                             serverRootfolder = exchnagecreatefolderorgetfolderfrompath(strUrl, StringTable.Get(3238));
                             try
                             {
@@ -295,6 +296,8 @@ namespace NorviNia
                                         var counti = 0;
                                         foreach (var messageFileInfo in directoryInfo.GetFiles())
                                         {
+                                            if (stop == 1)
+                                                break;
                                             var extension = messageFileInfo.Extension;
                                             // Only files whose extension exactly equals this
                                             // string are uploaded or counted. The comparison is
@@ -309,12 +312,11 @@ namespace NorviNia
                                                     break;
                                                 try
                                                 {
-                                                    method2(StringTable.Get(3294), messageFileInfo.FullName);
-                                                    // Both counters are set to the attempt count. Save
-                                                    // failures are swallowed inside exchangesave, so a
-                                                    // failed upload is still counted as saved.
+                                                    var saved = method2(StringTable.Get(3294), messageFileInfo.FullName);
+                                                    // Every attempt counts as loaded, and only a
+                                                    // message the server stored counts as saved.
                                                     sobj.loaded_message_count = counti;
-                                                    sobj.saved_message_count = counti;
+                                                    if (saved) sobj.saved_message_count++;
                                                     if (progressBar.InvokeRequired)
                                                         progressBar.Invoke((MethodInvoker) delegate
                                                         {
@@ -389,8 +391,8 @@ namespace NorviNia
         /// Walks each path segment starting from the mailbox message root. At each level it picks a
         /// child whose DisplayName matches, and the last match wins if there are duplicates. If
         /// none matches, it creates a folder of the mapped class under the current folder. A
-        /// segment that throws is skipped, and the walk continues from the parent. As a result,
-        /// later segments can end up under a shallower folder.
+        /// segment that throws ends the walk with null, so no later segment ends up under a
+        /// shallower folder.
         /// </summary>
         private Folder exchangegetorcreatefolder(string strUrl, string containerClass)
         {
@@ -462,6 +464,7 @@ namespace NorviNia
                         }
                         catch (Exception)
                         {
+                            return null;
                         }
 
                 return folder;
@@ -469,7 +472,7 @@ namespace NorviNia
             catch (Exception)
             {
                 // If binding the message root fails, the caller gets null rather than an
-                // exception.
+                // exception, as it does when a segment fails.
                 return null;
             }
         }
@@ -493,14 +496,14 @@ namespace NorviNia
             }
         }
 
-        private void method2(string savedDirPath, string messagefilename)
+        private bool method2(string savedDirPath, string messagefilename)
         {
             try
             {
                 if (serverRootfolder != null)
                     try
                     {
-                        exchangesave(serverRootfolder.Id, messagefilename);
+                        return exchangesave(serverRootfolder.Id, messagefilename);
                     }
                     catch (Exception)
                     {
@@ -509,14 +512,17 @@ namespace NorviNia
             catch
             {
             }
+
+            return false;
         }
 
         /// <summary>
         /// The whole file is sent as MIME content. Read, conversion and save errors are all
-        /// swallowed, so callers cannot tell whether the message was stored.
+        /// swallowed, and the result tells whether the message was stored.
         /// </summary>
-        private void exchangesave(FolderId folderId, string messagefilename)
+        private bool exchangesave(FolderId folderId, string messagefilename)
         {
+            var result = false;
             try
             {
                 var emailMessage = new EmailMessage(service);
@@ -528,6 +534,7 @@ namespace NorviNia
                 try
                 {
                     emailMessage.Save(folderId);
+                    result = true;
                 }
                 catch (Exception)
                 {
@@ -538,6 +545,8 @@ namespace NorviNia
             catch (Exception)
             {
             }
+
+            return result;
         }
 
         private static string GetStringFromBytes(byte[] bytes)
@@ -558,17 +567,19 @@ namespace NorviNia
         }
 
         /// <summary>
-        /// Returns false instead of throwing. If Write fails, the stream is not closed on that
-        /// path.
+        /// Returns false instead of throwing. The stream is closed on every path.
         /// </summary>
         public bool ByteArrayToFile(string _FileName, byte[] _ByteArray)
         {
             try
             {
-                var fileStream =
-                    new FileStream(_FileName, FileMode.Create, FileAccess.Write);
-                fileStream.Write(_ByteArray, 0, _ByteArray.Length);
-                fileStream.Close();
+                using (var fileStream =
+                    new FileStream(_FileName, FileMode.Create, FileAccess.Write))
+                {
+                    fileStream.Write(_ByteArray, 0, _ByteArray.Length);
+                    fileStream.Close();
+                }
+
                 return true;
             }
             catch (Exception ex)
@@ -594,7 +605,7 @@ namespace NorviNia
                 var mime = new Mime();
                 var mainEntity = mime.MainEntity;
                 mainEntity.To = new AddressList();
-                mailTo.Trim();
+                mailTo = mailTo.Trim();
                 if (mailTo != "")
                     try
                     {
@@ -645,7 +656,7 @@ namespace NorviNia
                     try
                     {
                         mainEntity.From = new AddressList();
-                        mailFrom.Trim();
+                        mailFrom = mailFrom.Trim();
                         var array3 = Regex.Split(mailFrom, StringTable.Get(3970));
                         foreach (var s2 in array3)
                         {
@@ -687,7 +698,7 @@ namespace NorviNia
                     try
                     {
                         mainEntity.Cc = new AddressList();
-                        mailCc.Trim();
+                        mailCc = mailCc.Trim();
                         var array7 = Regex.Split(mailCc, StringTable.Get(3970));
                         foreach (var s5 in array7)
                         {
@@ -727,7 +738,7 @@ namespace NorviNia
                     try
                     {
                         mainEntity.Bcc = new AddressList();
-                        mailBcc.Trim();
+                        mailBcc = mailBcc.Trim();
                         var array9 = Regex.Split(mailBcc, StringTable.Get(3970));
                         foreach (var text5 in array9)
                         {
@@ -1011,6 +1022,7 @@ namespace NorviNia
         /// </summary>
         private void ExportOffice365_FormClosing(object sender, FormClosingEventArgs e)
         {
+            stop = 1;
             try
             {
                 if (startthread.ThreadState.ToString() == ThreadState.Running.ToString() && startthread != null)
@@ -1068,8 +1080,9 @@ namespace NorviNia
 
         /// <summary>
         /// Blocks the calling click handler until the connection test finishes. DoEvents keeps the
-        /// UI repainting meanwhile, which means other clicks can also be handled during the wait.
-        /// Callers read validate after this returns.
+        /// UI repainting meanwhile, which means other clicks can also be handled during the wait,
+        /// so the connect button is disabled until the test ends. Callers read validate after this
+        /// returns.
         /// </summary>
         private void userauthenticate(string emailId, string password, string login_type, string server)
         {
@@ -1079,6 +1092,7 @@ namespace NorviNia
             mailboxserveidradio = server;
             validate = false;
             EmailAddress = emailId;
+            btn_connectOrDisconnect.Enabled = false;
             var thread = new Thread(exchangecnn);
             thread.Start();
             while (thread.IsAlive)
@@ -1086,6 +1100,8 @@ namespace NorviNia
                 Application.DoEvents();
                 Thread.Sleep(100);
             }
+
+            btn_connectOrDisconnect.Enabled = true;
         }
 
         private void exchangecnn()
@@ -1190,6 +1206,7 @@ namespace NorviNia
 
         private void btn_connectOrDisconnect_Click(object sender, EventArgs e)
         {
+            stop = 0;
             // The cloud login checks that the user name looks like an email address. The
             // on-premises branch instead requires a host name and a version, and does not check
             // the address format.

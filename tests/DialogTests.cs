@@ -145,12 +145,14 @@ public class DialogTests : IDisposable
         Assert.Equal(new[] {"A", "A/B", "A/B/C"}, MailboxFolders());
         Assert.Equal(4, Find<ObjectListView>(dialog, 6446).GetItemCount());
 
-        // The message file extension is hidden, so the run uploads none: the save it calls is run here.
+        // The message file extension is hidden, so the run uploads none: the save it calls is run here,
+        // and it tells whether the message was stored.
         var message = Path.Combine(local, "A", "B", "C", "1.eml");
         File.WriteAllText(message, "Subject: one\r\n\r\nbody\r\n");
-        typeof(ExportOffice365).GetMethod("method2", BindingFlags.NonPublic | BindingFlags.Instance)
-            .Invoke(dialog, new object[] {"", message});
+        var save = typeof(ExportOffice365).GetMethod("method2", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Equal(true, save.Invoke(dialog, new object[] {"", message}));
         Assert.Equal(File.ReadAllBytes(message), File.ReadAllBytes(Path.Combine(mailbox, "A", "B", "C", "1.eml")));
+        Assert.Equal(false, save.Invoke(dialog, new object[] {"", message + ".missing"}));
     }
 
     [Fact]
@@ -225,6 +227,18 @@ public class DialogTests : IDisposable
         Find<Button>(dialog, 6326).PerformClick();
         Assert.Equal(new[] {StringTable.Get(5266), StringTable.Get(5266)}, shown);
         Assert.True(dialog.IsDisposed);
+
+        // Cancelled while the run shows the root folder's files, a modal dialog mirrors no folder after it.
+        File.WriteAllText(Path.Combine(local, "note.txt"), "");
+        var running = Program.CreateDialog(local);
+        running.Shown += (sender, e) => Login(running, User, Password);
+        Find<Label>(running, 2594).TextChanged += (sender, e) =>
+        {
+            if (running.Visible) Find<Button>(running, 6326).PerformClick();
+        };
+        running.ShowDialog();
+        PumpUntilShown(3406);
+        Assert.Empty(MailboxFolders());
     }
 
     [Fact]
