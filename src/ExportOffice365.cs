@@ -130,11 +130,11 @@ namespace NorviNia
 
         private Label label6;
 
-        private RadioButton Releaf_BesPush;
+        private RadioButton rbtn_exchangeServer;
 
-        private RadioButton rbtn_without_substitution;
+        private RadioButton rbtn_office365;
 
-        private TextBox txtup_serverodwil;
+        private TextBox txt_Password;
 
         private TextBox txt_UserName;
 
@@ -1044,21 +1044,21 @@ namespace NorviNia
         {
             if (SERVER == StringTable.Get(5342))
             {
-                Releaf_BesPush.Checked = true;
+                rbtn_exchangeServer.Checked = true;
                 return;
             }
 
-            rbtn_without_substitution.Checked = true;
+            rbtn_office365.Checked = true;
         }
 
         /// <summary>
         /// The host name and version fields only serve the Exchange server login, and the connection
         /// type follows the checked radio button.
         /// </summary>
-        private void Releaf_BesPush_CheckedChanged(object sender, EventArgs e)
+        private void rbtn_exchangeServer_CheckedChanged(object sender, EventArgs e)
         {
-            label4.Enabled = cmbLoginType.Enabled = txt_HostName.Enabled = label6.Enabled = Releaf_BesPush.Checked;
-            SERVER = Releaf_BesPush.Checked ? StringTable.Get(5342) : StringTable.Get(5354);
+            label4.Enabled = cmbLoginType.Enabled = txt_HostName.Enabled = label6.Enabled = rbtn_exchangeServer.Checked;
+            SERVER = rbtn_exchangeServer.Checked ? StringTable.Get(5342) : StringTable.Get(5354);
         }
 
         /// <summary>
@@ -1210,7 +1210,7 @@ namespace NorviNia
             // The cloud login checks that the user name looks like an email address. The
             // on-premises branch instead requires a host name and a version, and does not check
             // the address format.
-            if (rbtn_without_substitution.Checked)
+            if (rbtn_office365.Checked)
             {
                 if (string.IsNullOrEmpty(txt_UserName.Text))
                 {
@@ -1219,10 +1219,10 @@ namespace NorviNia
                     return;
                 }
 
-                if (string.IsNullOrEmpty(txtup_serverodwil.Text))
+                if (string.IsNullOrEmpty(txt_Password.Text))
                 {
                     MessageBox.Show(StringTable.Get(5778), pd.pd_title);
-                    txtup_serverodwil.Focus();
+                    txt_Password.Focus();
                     return;
                 }
 
@@ -1234,7 +1234,7 @@ namespace NorviNia
                 }
 
                 lbl_connstate.Visible = true;
-                userauthenticate(txt_UserName.Text, txtup_serverodwil.Text, cmbLoginType.Text, "");
+                userauthenticate(txt_UserName.Text, txt_Password.Text, cmbLoginType.Text, "");
                 if (validate)
                 {
                     lbl_connstate.Text = StringTable.Get(5914);
@@ -1283,14 +1283,14 @@ namespace NorviNia
                     return;
                 }
 
-                if (string.IsNullOrEmpty(txtup_serverodwil.Text))
+                if (string.IsNullOrEmpty(txt_Password.Text))
                 {
                     MessageBox.Show(StringTable.Get(6276), pd.pd_title);
-                    txtup_serverodwil.Focus();
+                    txt_Password.Focus();
                     return;
                 }
 
-                userauthenticate(txt_UserName.Text, txtup_serverodwil.Text, cmbLoginType.Text, txt_HostName.Text);
+                userauthenticate(txt_UserName.Text, txt_Password.Text, cmbLoginType.Text, txt_HostName.Text);
                 if (validate)
                 {
                     lbl_connstate.Text = StringTable.Get(5914);
@@ -1339,9 +1339,9 @@ namespace NorviNia
             cmbLoginType = new ComboBox();
             txt_HostName = new TextBox();
             label6 = new Label();
-            Releaf_BesPush = new RadioButton();
-            rbtn_without_substitution = new RadioButton();
-            txtup_serverodwil = new TextBox();
+            rbtn_exchangeServer = new RadioButton();
+            rbtn_office365 = new RadioButton();
+            txt_Password = new TextBox();
             txt_UserName = new TextBox();
             label9 = new Label();
             label10 = new Label();
@@ -1451,9 +1451,9 @@ namespace NorviNia
             groupBox1.Controls.Add(cmbLoginType);
             groupBox1.Controls.Add(txt_HostName);
             groupBox1.Controls.Add(label6);
-            groupBox1.Controls.Add(Releaf_BesPush);
-            groupBox1.Controls.Add(rbtn_without_substitution);
-            groupBox1.Controls.Add(txtup_serverodwil);
+            groupBox1.Controls.Add(rbtn_exchangeServer);
+            groupBox1.Controls.Add(rbtn_office365);
+            groupBox1.Controls.Add(txt_Password);
             groupBox1.Controls.Add(txt_UserName);
             groupBox1.Controls.Add(label9);
             groupBox1.Controls.Add(label10);
@@ -1499,28 +1499,28 @@ namespace NorviNia
             label6.Size = new Size(98, 13);
             label6.TabIndex = 9;
             label6.Text = StringTable.Get(6874);
-            Releaf_BesPush.AutoSize = true;
-            Releaf_BesPush.Location = new Point(358, 29);
-            Releaf_BesPush.Name = StringTable.Get(6912);
-            Releaf_BesPush.Size = new Size(107, 17);
-            Releaf_BesPush.TabIndex = 7;
-            Releaf_BesPush.Text = StringTable.Get(6934);
-            Releaf_BesPush.UseVisualStyleBackColor = true;
-            Releaf_BesPush.CheckedChanged += Releaf_BesPush_CheckedChanged;
-            rbtn_without_substitution.AutoSize = true;
-            rbtn_without_substitution.Checked = true;
-            rbtn_without_substitution.Location = new Point(151, 29);
-            rbtn_without_substitution.Name = StringTable.Get(6968);
-            rbtn_without_substitution.Size = new Size(117, 17);
-            rbtn_without_substitution.TabIndex = 6;
-            rbtn_without_substitution.TabStop = true;
-            rbtn_without_substitution.Text = StringTable.Get(6990);
-            rbtn_without_substitution.UseVisualStyleBackColor = true;
-            txtup_serverodwil.Location = new Point(151, 138);
-            txtup_serverodwil.Name = StringTable.Get(7030);
-            txtup_serverodwil.Size = new Size(429, 20);
-            txtup_serverodwil.TabIndex = 5;
-            txtup_serverodwil.UseSystemPasswordChar = true;
+            rbtn_exchangeServer.AutoSize = true;
+            rbtn_exchangeServer.Location = new Point(358, 29);
+            rbtn_exchangeServer.Name = StringTable.Get(6912);
+            rbtn_exchangeServer.Size = new Size(107, 17);
+            rbtn_exchangeServer.TabIndex = 7;
+            rbtn_exchangeServer.Text = StringTable.Get(6934);
+            rbtn_exchangeServer.UseVisualStyleBackColor = true;
+            rbtn_exchangeServer.CheckedChanged += rbtn_exchangeServer_CheckedChanged;
+            rbtn_office365.AutoSize = true;
+            rbtn_office365.Checked = true;
+            rbtn_office365.Location = new Point(151, 29);
+            rbtn_office365.Name = StringTable.Get(6968);
+            rbtn_office365.Size = new Size(117, 17);
+            rbtn_office365.TabIndex = 6;
+            rbtn_office365.TabStop = true;
+            rbtn_office365.Text = StringTable.Get(6990);
+            rbtn_office365.UseVisualStyleBackColor = true;
+            txt_Password.Location = new Point(151, 138);
+            txt_Password.Name = StringTable.Get(7030);
+            txt_Password.Size = new Size(429, 20);
+            txt_Password.TabIndex = 5;
+            txt_Password.UseSystemPasswordChar = true;
             txt_UserName.Location = new Point(151, 109);
             txt_UserName.Name = StringTable.Get(7074);
             txt_UserName.Size = new Size(429, 20);
