@@ -78,7 +78,7 @@ namespace NorviNia
 
         private string mailboxVersion;
 
-        private string mailboxserveidradio;
+        private string mailboxserver;
 
         private bool validate = false;
 
@@ -158,7 +158,7 @@ namespace NorviNia
             mailboxemailId = "";
             mailboxpassword = "";
             mailboxVersion = "";
-            mailboxserveidradio = "";
+            mailboxserver = "";
             InitializeComponent();
         }
 
@@ -264,9 +264,9 @@ namespace NorviNia
                             var text = FolderList[0].TreeNode.FullPath;
                             var fullPath = fol.TreeNode.FullPath;
                             var strUrl = fullPath.Replace(text, "");
-                            // If this returns null, method2 saves nothing for this folder, and the
+                            // If this returns null, savemessagefile saves nothing for this folder, and the
                             // files are counted as loaded but not as saved.
-                            serverRootfolder = exchnagecreatefolderorgetfolderfrompath(strUrl, StringTable.Get(3238));
+                            serverRootfolder = exchangecreatefolderorgetfolderfrompath(strUrl, StringTable.Get(3238));
                             try
                             {
                                 var directoryInfo = new DirectoryInfo(fol.TreeNode.FullPath);
@@ -312,7 +312,7 @@ namespace NorviNia
                                                     break;
                                                 try
                                                 {
-                                                    var saved = method2(StringTable.Get(3294), messageFileInfo.FullName);
+                                                    var saved = savemessagefile(StringTable.Get(3294), messageFileInfo.FullName);
                                                     // Every attempt counts as loaded, and only a
                                                     // message the server stored counts as saved.
                                                     sobj.loaded_message_count = counti;
@@ -481,7 +481,7 @@ namespace NorviNia
         /// The Inbox fallback is used only if exchangegetorcreatefolder throws. Because that method
         /// catches internally, a failure normally comes back as null instead.
         /// </summary>
-        private Folder exchnagecreatefolderorgetfolderfrompath(string strUrl, string containerClass)
+        private Folder exchangecreatefolderorgetfolderfrompath(string strUrl, string containerClass)
         {
             Folder folder = null;
             try
@@ -496,7 +496,7 @@ namespace NorviNia
             }
         }
 
-        private bool method2(string savedDirPath, string messagefilename)
+        private bool savemessagefile(string savedDirPath, string messagefilename)
         {
             try
             {
@@ -993,7 +993,7 @@ namespace NorviNia
             return null;
         }
 
-        private void LbL_connectandauthenticate_Click(object sender, EventArgs e)
+        private void button_delete_Click(object sender, EventArgs e)
         {
             var dialogResult = MessageBox.Show(StringTable.Get(5266), StringTable.Get(5314),
                 MessageBoxButtons.YesNo);
@@ -1040,7 +1040,7 @@ namespace NorviNia
         /// This handler is attached to Load. It picks the radio button that matches the connection
         /// type passed in through SERVER.
         /// </summary>
-        private void comboBox1_SelectedIndexChanged_1(object sender, EventArgs e)
+        private void ExportOffice365_Load(object sender, EventArgs e)
         {
             if (SERVER == StringTable.Get(5342))
             {
@@ -1089,7 +1089,7 @@ namespace NorviNia
             mailboxemailId = emailId;
             mailboxpassword = password;
             mailboxVersion = login_type;
-            mailboxserveidradio = server;
+            mailboxserver = server;
             validate = false;
             EmailAddress = emailId;
             btn_connectOrDisconnect.Enabled = false;
@@ -1111,7 +1111,7 @@ namespace NorviNia
                 // If SERVER matches neither branch in exchangecnntest, service stays null and
                 // validate stays false.
                 service = null;
-                validate = exchangecnntest(mailboxemailId, mailboxpassword, mailboxserveidradio);
+                validate = exchangecnntest(mailboxemailId, mailboxpassword, mailboxserver);
             }
             catch
             {
@@ -1369,7 +1369,7 @@ namespace NorviNia
             button_delete.Text = StringTable.Get(1952);
             button_delete.TextImageRelation = TextImageRelation.ImageBeforeText;
             button_delete.UseVisualStyleBackColor = true;
-            button_delete.Click += LbL_connectandauthenticate_Click;
+            button_delete.Click += button_delete_Click;
             progressBar.Location = new Point(10, 533);
             progressBar.Name = StringTable.Get(6344);
             progressBar.Size = new Size(601, 18);
@@ -1587,7 +1587,7 @@ namespace NorviNia
             SizeGripStyle = SizeGripStyle.Show;
             StartPosition = FormStartPosition.CenterParent;
             Text = StringTable.Get(7376);
-            Load += comboBox1_SelectedIndexChanged_1;
+            Load += ExportOffice365_Load;
             FormClosing += ExportOffice365_FormClosing;
             ((ISupportInitialize) olvAddedFiles).EndInit();
             groupBox1.ResumeLayout(false);

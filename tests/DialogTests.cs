@@ -149,7 +149,7 @@ public class DialogTests : IDisposable
         // and it tells whether the message was stored.
         var message = Path.Combine(local, "A", "B", "C", "1.eml");
         File.WriteAllText(message, "Subject: one\r\n\r\nbody\r\n");
-        var save = typeof(ExportOffice365).GetMethod("method2", BindingFlags.NonPublic | BindingFlags.Instance);
+        var save = typeof(ExportOffice365).GetMethod("savemessagefile", BindingFlags.NonPublic | BindingFlags.Instance);
         Assert.Equal(true, save.Invoke(dialog, new object[] {"", message}));
         Assert.Equal(File.ReadAllBytes(message), File.ReadAllBytes(Path.Combine(mailbox, "A", "B", "C", "1.eml")));
         Assert.Equal(false, save.Invoke(dialog, new object[] {"", message + ".missing"}));
