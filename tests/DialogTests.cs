@@ -228,15 +228,13 @@ public class DialogTests : IDisposable
         Assert.Equal(new[] {StringTable.Get(5266), StringTable.Get(5266)}, shown);
         Assert.True(dialog.IsDisposed);
 
-        // Cancelled while the run shows the root folder's files, a modal dialog mirrors no folder after it.
+        // Cancelled while the run shows the root folder's files, the run mirrors no folder after it, even
+        // while the form is kept open.
         File.WriteAllText(Path.Combine(local, "note.txt"), "");
-        var running = Program.CreateDialog(local);
-        running.Shown += (sender, e) => Login(running, User, Password);
-        Find<Label>(running, 2594).TextChanged += (sender, e) =>
-        {
-            if (running.Visible) Find<Button>(running, 6326).PerformClick();
-        };
-        running.ShowDialog();
+        var running = Open(StringTable.Get(5354));
+        running.FormClosing += (sender, e) => e.Cancel = true;
+        Find<Label>(running, 2594).TextChanged += (sender, e) => Find<Button>(running, 6326).PerformClick();
+        Login(running, User, Password);
         PumpUntilShown(3406);
         Assert.Empty(MailboxFolders());
     }
