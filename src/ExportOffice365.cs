@@ -124,7 +124,7 @@ namespace NorviNia
 
         private Label label4;
 
-        private ComboBox cmbLoginType;
+        private ComboBox cmbExchangeVersion;
 
         private TextBox txt_HostName;
 
@@ -1057,7 +1057,7 @@ namespace NorviNia
         /// </summary>
         private void rbtn_exchangeServer_CheckedChanged(object sender, EventArgs e)
         {
-            label4.Enabled = cmbLoginType.Enabled = txt_HostName.Enabled = label6.Enabled = rbtn_exchangeServer.Checked;
+            label4.Enabled = cmbExchangeVersion.Enabled = txt_HostName.Enabled = label6.Enabled = rbtn_exchangeServer.Checked;
             SERVER = rbtn_exchangeServer.Checked ? StringTable.Get(5342) : StringTable.Get(5354);
         }
 
@@ -1084,11 +1084,11 @@ namespace NorviNia
         /// so the connect button is disabled until the test ends. Callers read validate after this
         /// returns.
         /// </summary>
-        private void userauthenticate(string emailId, string password, string login_type, string server)
+        private void userauthenticate(string emailId, string password, string version, string server)
         {
             mailboxemailId = emailId;
             mailboxpassword = password;
-            mailboxVersion = login_type;
+            mailboxVersion = version;
             mailboxserver = server;
             validate = false;
             EmailAddress = emailId;
@@ -1234,7 +1234,7 @@ namespace NorviNia
                 }
 
                 lbl_connstate.Visible = true;
-                userauthenticate(txt_UserName.Text, txt_Password.Text, cmbLoginType.Text, "");
+                userauthenticate(txt_UserName.Text, txt_Password.Text, cmbExchangeVersion.Text, "");
                 if (validate)
                 {
                     lbl_connstate.Text = StringTable.Get(5914);
@@ -1269,10 +1269,10 @@ namespace NorviNia
                     return;
                 }
 
-                if (string.IsNullOrEmpty(cmbLoginType.Text))
+                if (string.IsNullOrEmpty(cmbExchangeVersion.Text))
                 {
                     MessageBox.Show(StringTable.Get(6154), pd.pd_title);
-                    cmbLoginType.Focus();
+                    cmbExchangeVersion.Focus();
                     return;
                 }
 
@@ -1290,7 +1290,7 @@ namespace NorviNia
                     return;
                 }
 
-                userauthenticate(txt_UserName.Text, txt_Password.Text, cmbLoginType.Text, txt_HostName.Text);
+                userauthenticate(txt_UserName.Text, txt_Password.Text, cmbExchangeVersion.Text, txt_HostName.Text);
                 if (validate)
                 {
                     lbl_connstate.Text = StringTable.Get(5914);
@@ -1336,7 +1336,7 @@ namespace NorviNia
             lbl_heading = new Label();
             groupBox1 = new GroupBox();
             label4 = new Label();
-            cmbLoginType = new ComboBox();
+            cmbExchangeVersion = new ComboBox();
             txt_HostName = new TextBox();
             label6 = new Label();
             rbtn_exchangeServer = new RadioButton();
@@ -1448,7 +1448,7 @@ namespace NorviNia
             lbl_heading.Text = StringTable.Get(6692);
             groupBox1.BackColor = Color.Transparent;
             groupBox1.Controls.Add(label4);
-            groupBox1.Controls.Add(cmbLoginType);
+            groupBox1.Controls.Add(cmbExchangeVersion);
             groupBox1.Controls.Add(txt_HostName);
             groupBox1.Controls.Add(label6);
             groupBox1.Controls.Add(rbtn_exchangeServer);
@@ -1471,10 +1471,10 @@ namespace NorviNia
             label4.Size = new Size(93, 13);
             label4.TabIndex = 12;
             label4.Text = StringTable.Get(6768);
-            cmbLoginType.DropDownStyle = ComboBoxStyle.DropDownList;
-            cmbLoginType.Enabled = false;
-            cmbLoginType.FormattingEnabled = true;
-            cmbLoginType.Items.AddRange(new object[]
+            cmbExchangeVersion.DropDownStyle = ComboBoxStyle.DropDownList;
+            cmbExchangeVersion.Enabled = false;
+            cmbExchangeVersion.FormattingEnabled = true;
+            cmbExchangeVersion.Items.AddRange(new object[]
             {
                 StringTable.Get(5522),
                 StringTable.Get(5558),
@@ -1483,10 +1483,10 @@ namespace NorviNia
                 StringTable.Get(5658),
                 StringTable.Get(5686)
             });
-            cmbLoginType.Location = new Point(151, 80);
-            cmbLoginType.Name = StringTable.Get(6804);
-            cmbLoginType.Size = new Size(429, 21);
-            cmbLoginType.TabIndex = 11;
+            cmbExchangeVersion.Location = new Point(151, 80);
+            cmbExchangeVersion.Name = StringTable.Get(6804);
+            cmbExchangeVersion.Size = new Size(429, 21);
+            cmbExchangeVersion.TabIndex = 11;
             txt_HostName.Enabled = false;
             txt_HostName.Location = new Point(151, 53);
             txt_HostName.Name = StringTable.Get(6844);
