@@ -282,13 +282,13 @@ namespace NorviNia
                                             // of 32.
                                             progressBar.Maximum = countfile + 20;
                                             lbl_progress.Text = StringTable.Get(3258) +
-                                                                fol.TreeNode.FullPath.ToString();
+                                                                fol.TreeNode.FullPath;
                                         });
                                     else
                                     {
                                         progressBar.Maximum = countfile + 20;
                                         lbl_progress.Text = StringTable.Get(3258) +
-                                                            fol.TreeNode.FullPath.ToString();
+                                                            fol.TreeNode.FullPath;
                                     }
 
                                     if (countfile > 0)
@@ -419,8 +419,7 @@ namespace NorviNia
                 else
                     containerClass = StringTable.Get(3238);
                 var folder = Folder.Bind(service, WellKnownFolderName.MsgFolderRoot);
-                var array2 = array;
-                foreach (var text in array2)
+                foreach (var text in array)
                     if (!string.IsNullOrEmpty(text) && service != null)
                         try
                         {
@@ -483,16 +482,13 @@ namespace NorviNia
         /// </summary>
         private Folder exchangecreatefolderorgetfolderfrompath(string strUrl, string containerClass)
         {
-            Folder folder = null;
             try
             {
-                folder = exchangegetorcreatefolder(strUrl, containerClass);
-                return folder;
+                return exchangegetorcreatefolder(strUrl, containerClass);
             }
             catch (Exception)
             {
-                folder = Folder.Bind(service, WellKnownFolderName.Inbox);
-                return folder;
+                return Folder.Bind(service, WellKnownFolderName.Inbox);
             }
         }
 
@@ -539,8 +535,6 @@ namespace NorviNia
                 catch (Exception)
                 {
                 }
-
-                emailMessage = null;
             }
             catch (Exception)
             {
@@ -599,7 +593,6 @@ namespace NorviNia
             string attachments, string inlineAttachments, string mailTo, string mailFrom, string mailCc,
             string mailBcc, string sentDate, string subject)
         {
-            var result = "";
             try
             {
                 var mime = new Mime();
@@ -619,10 +612,9 @@ namespace NorviNia
                             if (text == "")
                                 continue;
                             var array2 = Regex.Split(text, StringTable.Get(3976));
-                            var num = 0;
+                            var num = array2.Length;
                             var displayName = "";
-                            var addresS1 = "";
-                            num = array2.Length;
+                            var address = "";
                             if (num == 1)
                             {
                                 mainEntity.To.Add(new MailboxAddress(text));
@@ -632,18 +624,17 @@ namespace NorviNia
                                 if (num > 1)
                                 {
                                     displayName = array2[0];
-                                    addresS1 = array2[1];
-                                    var text2 = addresS1.Replace(StringTable.Get(3982),
+                                    address = array2[1];
+                                    address = address.Replace(StringTable.Get(3982),
                                         StringTable.Get(600));
-                                    addresS1 = text2;
                                 }
 
                                 // If the split produced no parts, both strings stay empty, so an
                                 // empty MailboxAddress is added.
-                                if (displayName == addresS1)
+                                if (displayName == address)
                                     mainEntity.To.Add(new MailboxAddress(displayName));
                                 else
-                                    mainEntity.To.Add(new MailboxAddress(displayName, addresS1));
+                                    mainEntity.To.Add(new MailboxAddress(displayName, address));
                             }
                         }
                     }
@@ -663,8 +654,7 @@ namespace NorviNia
                             if (s2 == "")
                                 continue;
                             var array5 = Regex.Split(s2, StringTable.Get(3976));
-                            var num2 = 0;
-                            num2 = array5.Length;
+                            var num2 = array5.Length;
                             if (num2 == 1)
                             {
                                 mainEntity.From.Add(new MailboxAddress(s2));
@@ -677,9 +667,8 @@ namespace NorviNia
                                 {
                                     s3 = array5[0];
                                     text3 = array5[1];
-                                    var text6 = text3.Replace(StringTable.Get(3982),
+                                    text3 = text3.Replace(StringTable.Get(3982),
                                         StringTable.Get(600));
-                                    text3 = text6;
                                 }
 
                                 if (s3 == text3)
@@ -705,8 +694,7 @@ namespace NorviNia
                             if (s5 == "")
                                 continue;
                             var array8 = Regex.Split(s5, StringTable.Get(3976));
-                            var num3 = 0;
-                            num3 = array8.Length;
+                            var num3 = array8.Length;
                             if (num3 == 1)
                             {
                                 mainEntity.Cc.Add(new MailboxAddress(s5));
@@ -719,9 +707,8 @@ namespace NorviNia
                             {
                                 s6 = array8[0];
                                 text4 = array8[1];
-                                var text7 = text4.Replace(StringTable.Get(3982),
+                                text4 = text4.Replace(StringTable.Get(3982),
                                     StringTable.Get(600));
-                                text4 = text7;
                             }
 
                             if (s6 == text4)
@@ -745,8 +732,7 @@ namespace NorviNia
                             if (text5 == "")
                                 continue;
                             var array10 = Regex.Split(text5, StringTable.Get(3976));
-                            var num4 = 0;
-                            num4 = array10.Length;
+                            var num4 = array10.Length;
                             if (num4 == 1)
                             {
                                 mainEntity.Bcc.Add(new MailboxAddress(text5));
@@ -759,9 +745,8 @@ namespace NorviNia
                             {
                                 text6 = array10[0];
                                 text7 = array10[1];
-                                var text8 = text7.Replace(StringTable.Get(3982),
+                                text7 = text7.Replace(StringTable.Get(3982),
                                     StringTable.Get(600));
-                                text7 = text8;
                             }
 
                             if (text6 == text7)
@@ -851,14 +836,12 @@ namespace NorviNia
         private static string Converthtmltotext(string src)
         {
             var text2 = "";
-            var num = 0;
             var streamReader = new StreamReader(src, Encoding.UTF8, true);
             do
             {
                 var c = (char) streamReader.Read();
                 if (Convert.ToInt32(c) != 0)
                     text2 += c;
-                ++num;
             } while (!streamReader.EndOfStream);
 
             streamReader.Close();
@@ -972,7 +955,6 @@ namespace NorviNia
         private static string GetArraystr(object o)
         {
             if (o == null) return StringTable.Get(5254);
-            o.GetType();
             return ((object[]) o)[0].ToString();
         }
 
@@ -1132,7 +1114,6 @@ namespace NorviNia
                     service = new ExchangeService();
                     service.Credentials = new WebCredentials(emailId, password);
                     service.Url = new Uri(Environment.GetEnvironmentVariable("OFFICE365_URL") ?? StringTable.Get(5364));
-                    var mailbox = new Mailbox(emailId);
                     try
                     {
                         var view = new FolderView(int.MaxValue);
@@ -1157,7 +1138,6 @@ namespace NorviNia
                     service.Url =
                         new Uri(StringTable.Get(5462) + server +
                                 StringTable.Get(5482));
-                    var mailbox2 = new Mailbox(emailId);
                     try
                     {
                         var view2 = new FolderView(int.MaxValue);

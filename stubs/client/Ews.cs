@@ -46,13 +46,6 @@ namespace Microsoft.Exchange.WebServices.Data
         }
     }
 
-    public class Mailbox
-    {
-        public Mailbox(string address)
-        {
-        }
-    }
-
     public class FolderView
     {
         internal readonly int PageSize;
